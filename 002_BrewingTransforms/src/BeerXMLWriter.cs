@@ -674,7 +674,7 @@ namespace Brewing.Transforms
 		public string LookUpYeastMeduim(Brewing.FileLayout.Promash.Yeast value)
 		{
 			string rtn ="";
-			switch ( value.Type )
+			switch ( value.Medium )
 			{
 				case 0:
 					rtn = "Dry"; 
@@ -699,7 +699,7 @@ namespace Brewing.Transforms
 		public string LookUpYeastFlocculation(Brewing.FileLayout.Promash.Yeast value)
 		{
 			string rtn ="";
-			switch ( value.Type )
+			switch ( value.Flocculation )
 			{
 				case 0:
 					rtn = "High"; 
