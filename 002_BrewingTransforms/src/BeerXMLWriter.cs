@@ -331,7 +331,7 @@ namespace Brewing.Transforms
 		/// </summary>
 		public void WriteBeerXMLFile(Brewing.FileLayout.Promash.File proMashRecipe, string outputFileNamePath)
 		{
-			MyXmlTextWriter xWriter = new MyXmlTextWriter(outputFileNamePath,System.Text.Encoding.UTF8);			
+			using MyXmlTextWriter xWriter = new MyXmlTextWriter(outputFileNamePath,System.Text.Encoding.UTF8);			
 			xWriter.Formatting = System.Xml.Formatting.Indented;			
 			xWriter.WriteStartDocument();
 			xWriter.WriteStartElement("RECIPES");

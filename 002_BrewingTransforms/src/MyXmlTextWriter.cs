@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Xml;
 
@@ -20,7 +21,7 @@ namespace Brewing.Transforms
 		/// </summary>
 		public void WriteElementStringFullEnd(string nodeName, int nodeValue)
 		{
-			WriteElementStringFullEnd(nodeName,String.Format("{0:F2}", nodeValue));
+			WriteElementStringFullEnd(nodeName,String.Format(CultureInfo.InvariantCulture,"{0:F2}", nodeValue));
 		}
 		/// <summary>
 		/// Float and double values are formatted with four decimals; for example, 1.052 becomes
@@ -28,11 +29,11 @@ namespace Brewing.Transforms
 		/// </summary>
 		public void WriteElementStringFullEnd(string nodeName, float nodeValue)
 		{
-			WriteElementStringFullEnd(nodeName,String.Format("{0:F4}", nodeValue));
+			WriteElementStringFullEnd(nodeName,String.Format(CultureInfo.InvariantCulture,"{0:F4}", nodeValue));
 		}
 		public void WriteElementStringFullEnd(string nodeName, double nodeValue)
 		{
-			WriteElementStringFullEnd(nodeName,String.Format("{0:F4}", nodeValue));
+			WriteElementStringFullEnd(nodeName,String.Format(CultureInfo.InvariantCulture,"{0:F4}", nodeValue));
 		}
 		/// <summary>
 		/// Always writes a full end tag, even for empty text. For an empty value, indentation is
@@ -43,10 +44,11 @@ namespace Brewing.Transforms
 			if (string.Empty==value) 
 			{
 				WriteStartElement(localName);	
+				Formatting formatting = this.Formatting;
 				this.Formatting = Formatting.None;
 				WriteString(value);
 				WriteFullEndElement();	
-				this.Formatting = Formatting.Indented;
+				this.Formatting = formatting;
 			} 
 			else 
 			{

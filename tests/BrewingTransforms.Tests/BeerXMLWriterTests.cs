@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Xml;
@@ -37,6 +38,9 @@ namespace Brewing.Transforms.Tests
 		public void MainConvertsARecFileToBeerXML()
 		{
 			string output = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xml");
+			CultureInfo culture = CultureInfo.CurrentCulture;
+			// A culture with a decimal comma must not reach the numbers in the file.
+			CultureInfo.CurrentCulture = new CultureInfo("de-DE");
 			try
 			{
 				Assert.Equal(0, Program.Main(new[] { Path.Combine(AppContext.BaseDirectory, "sample.rec"), output }));
@@ -50,6 +54,7 @@ namespace Brewing.Transforms.Tests
 			}
 			finally
 			{
+				CultureInfo.CurrentCulture = culture;
 				File.Delete(output);
 			}
 		}
