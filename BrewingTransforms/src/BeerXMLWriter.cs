@@ -156,7 +156,7 @@ namespace Brewing.Transforms
 			xWriter.WriteElementStringFullEnd("NAME",proMashRecipe.Yeast.Name.ToString());
 			xWriter.WriteElementStringFullEnd("VERSION","1");
 			xWriter.WriteElementStringFullEnd("TYPE", LookUpYeastType(proMashRecipe.Yeast));
-			xWriter.WriteElementStringFullEnd("FORM", LookUpYeastMeduim(proMashRecipe.Yeast));
+			xWriter.WriteElementStringFullEnd("FORM", LookUpYeastMedium(proMashRecipe.Yeast));
 			// Amount is fixed at 1.0 because no yeast quantity is taken from the source.
 			xWriter.WriteElementStringFullEnd("AMOUNT","1.0");
 			xWriter.WriteElementStringFullEnd("LABORATORY",proMashRecipe.Yeast.Lab.ToString());
@@ -667,11 +667,11 @@ namespace Brewing.Transforms
 			return rtn;
 		}
 		/// <summary>
-		/// LookUpYeastMeduim
+		/// LookUpYeastMedium
 		/// </summary>
 		/// <param name="value"></param>
 		/// <returns></returns>
-		public string LookUpYeastMeduim(Brewing.FileLayout.Promash.Yeast value)
+		public string LookUpYeastMedium(Brewing.FileLayout.Promash.Yeast value)
 		{
 			string rtn ="";
 			switch ( value.Medium )

@@ -137,7 +137,7 @@ namespace Brewing.Transforms.Tests
 			recipe.Yeast.Flocculation = 2;
 
 			Assert.Equal("Lager", writer.LookUpYeastType(recipe.Yeast));
-			Assert.Equal("Dry", writer.LookUpYeastMeduim(recipe.Yeast));
+			Assert.Equal("Dry", writer.LookUpYeastMedium(recipe.Yeast));
 			Assert.Equal("Low", writer.LookUpYeastFlocculation(recipe.Yeast));
 		}
 	}
