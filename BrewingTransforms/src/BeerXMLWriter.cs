@@ -30,9 +30,9 @@ namespace Brewing.Transforms
 			xWriter.WriteElementStringFullEnd("NAME",proMashRecipe.Style.SubCatName.ToString());
 			xWriter.WriteElementStringFullEnd("CATEGORY",proMashRecipe.Style.CatName.ToString());
 			xWriter.WriteElementStringFullEnd("VERSION","1");
-			// The cast picks the int overload, which formats with two decimals, so category 5 is
+			// The byte goes to the int overload, which formats with two decimals, so category 5 is
 			// written as "5.00".
-			xWriter.WriteElementStringFullEnd("CATEGORY_NUMBER",(int)proMashRecipe.Style.CatNumber);
+			xWriter.WriteElementStringFullEnd("CATEGORY_NUMBER",proMashRecipe.Style.CatNumber);
 			// RemoveEscape is applied only to the style letter; the other text fields are written
 			// with plain ToString.
 			xWriter.WriteElementStringFullEnd("STYLE_LETTER",proMashRecipe.Style.SubCatLetter.RemoveEscape());
