@@ -59,7 +59,7 @@ namespace Brewing.FileLayout.Promash
 			return WindowsText.GetString(field, 0, end < 0 ? field.Length : end);
 		}
 		/// <summary>
-		/// Passes over bytes that no job reads.
+		/// Passes over bytes that the converter does not read.
 		/// </summary>
 		public void Skip(int count)
 		{
